@@ -49,14 +49,14 @@ namespace Syrofen.Water.Darwin.Designer.ResultReader
 
         #region Public Methods
         /// <summary>
-        /// Reopening closes first. Close clears the file name, so a second Open after Open will
-        /// fail with "No file name specified".
+        /// Reopening releases the held stream first and keeps the file name, so a second Open
+        /// reopens the same file.
         /// </summary>
         public void Open()
         {
             if (m_opened)
             {
-                Close();
+                CloseReaderExtended();
             }
 
             try
