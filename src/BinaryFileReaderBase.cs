@@ -76,6 +76,7 @@ namespace Syrofen.Water.Darwin.Designer.ResultReader
             }
             catch (IOException e)
             {
+                CloseReader();
                 throw new Exception("Seek failed while trying to read position " + position.ToString() + " from file.", e);
             }
             catch (NotSupportedException e)
@@ -96,10 +97,12 @@ namespace Syrofen.Water.Darwin.Designer.ResultReader
             }
             catch (EndOfStreamException e)
             {
+                CloseReader();
                 throw new Exception("The end of the stream was reached before finishing the read operation.", e);
             }
             catch (IOException e)
             {
+                CloseReader();
                 throw new Exception("An I/O exception has occured while trying to read from a file.", e);
             }
         }
@@ -122,10 +125,12 @@ namespace Syrofen.Water.Darwin.Designer.ResultReader
             }
             catch (EndOfStreamException e)
             {
+                CloseReader();
                 throw new Exception("The end of the stream was reached before finishing the read operation.", e);
             }
             catch (IOException e)
             {
+                CloseReader();
                 throw new Exception("An I/O exception has occured while trying to read from a file.", e);
             }
         }
@@ -138,10 +143,12 @@ namespace Syrofen.Water.Darwin.Designer.ResultReader
             }
             catch (EndOfStreamException e)
             {
+                CloseReader();
                 throw new Exception("The end of the stream was reached before finishing the read operation.", e);
             }
             catch (IOException e)
             {
+                CloseReader();
                 throw new Exception("An I/O exception has occured while trying to read from a file.", e);
             }
         }
