@@ -37,11 +37,11 @@ namespace Syrofen.Water.Darwin.Designer.ResultReader
         {
             m_pipeIDPosition = m_basePosition;
             // Example: with a base of 100 the fields start at 100, 104, 108, 112, 116 and 120.
-            m_maxVelocityPosition = m_pipeIDPosition + 4;
-            m_minVelocityPosition = m_maxVelocityPosition + 4;
-            m_velocityPosition = m_minVelocityPosition + 4;
-            m_maxGradientPosition = m_velocityPosition + 4;
-            m_gradientPosition = m_maxGradientPosition + 4;
+            m_maxVelocityPosition = m_pipeIDPosition + SIZEOFINT;
+            m_minVelocityPosition = m_maxVelocityPosition + SIZEOFFLOAT;
+            m_velocityPosition = m_minVelocityPosition + SIZEOFFLOAT;
+            m_maxGradientPosition = m_velocityPosition + SIZEOFFLOAT;
+            m_gradientPosition = m_maxGradientPosition + SIZEOFFLOAT;
         }
 
 
@@ -135,7 +135,7 @@ namespace Syrofen.Water.Darwin.Designer.ResultReader
         {
             get
             {
-                int size = (4 * 6);
+                int size = SIZEOFINT + 5 * SIZEOFFLOAT;
                 return size;
             }
         }

@@ -48,13 +48,13 @@ namespace Syrofen.Water.Darwin.Designer.ResultReader
 		private void InitializePositions()
 		{
 			m_pipeGroupIDPosition = m_basePosition;
-			m_numPipesPosition = m_pipeGroupIDPosition + 4;
-			m_designTypePosition = m_numPipesPosition + 4;
-			m_rehabOptionPosition = m_designTypePosition + 4;
-			m_newPipeSizePosition = m_rehabOptionPosition + 4;
-			m_groupCostsPosition = m_newPipeSizePosition + 4;
-			m_materialNameLengthPosition = m_groupCostsPosition + 4;
-			m_materialNamePosition = m_materialNameLengthPosition + 4;
+			m_numPipesPosition = m_pipeGroupIDPosition + SIZEOFINT;
+			m_designTypePosition = m_numPipesPosition + SIZEOFINT;
+			m_rehabOptionPosition = m_designTypePosition + SIZEOFENUM;
+			m_newPipeSizePosition = m_rehabOptionPosition + SIZEOFINT;
+			m_groupCostsPosition = m_newPipeSizePosition + SIZEOFFLOAT;
+			m_materialNameLengthPosition = m_groupCostsPosition + SIZEOFFLOAT;
+			m_materialNamePosition = m_materialNameLengthPosition + SIZEOFINT;
 			// The pipes start right after the name bytes, so a name of length 12 at offset 128
 			// puts the pipes at 140.
 			m_pipesBasePosition = m_materialNamePosition + MaterialNameLength;

@@ -30,9 +30,9 @@ namespace Syrofen.Water.Darwin.Designer.ResultReader
 		private void InitializePositions()
 		{
 			m_demandIDPosition = m_basePosition;
-			m_numPressureDemandsPosition = m_demandIDPosition + 4;
+			m_numPressureDemandsPosition = m_demandIDPosition + SIZEOFINT;
 			// The records follow the two 4-byte header fields, 8 bytes after the base.
-			m_pressureDemandsBasePosition = m_numPressureDemandsPosition + 4;
+			m_pressureDemandsBasePosition = m_numPressureDemandsPosition + SIZEOFINT;
 		}
 
 

@@ -30,8 +30,8 @@ namespace Syrofen.Water.Darwin.Designer.ResultReader
 		{
 			// Offsets are 0, 4 and 8 from the base, matching the 12-byte Size below.
 			m_junctionIDPosition = m_basePosition;
-			m_referencePressurePosition = m_junctionIDPosition + 4;
-			m_pressurePosition = m_referencePressurePosition + 4;
+			m_referencePressurePosition = m_junctionIDPosition + SIZEOFINT;
+			m_pressurePosition = m_referencePressurePosition + SIZEOFFLOAT;
 		}
 
 
@@ -84,7 +84,7 @@ namespace Syrofen.Water.Darwin.Designer.ResultReader
 		{
 			get
 			{
-				int size = (4 * 3);
+				int size = SIZEOFINT + 2 * SIZEOFFLOAT;
 				return size;
 			}
 		}

@@ -60,13 +60,13 @@ namespace Syrofen.Water.Darwin.Designer.ResultReader
 		private void InitializePositions()
 		{
 			m_solutionIDPosition = m_basePosition;
-			m_costPosition = m_solutionIDPosition + 4;
-			m_benefitPosition = m_costPosition + 4;
-			m_maxPressureViolationPosition = m_benefitPosition + 4;
-			m_maxFlowViolationPosition = m_maxPressureViolationPosition + 4;
-			m_maxBudgetViolationPosition = m_maxFlowViolationPosition + 4;
+			m_costPosition = m_solutionIDPosition + SIZEOFINT;
+			m_benefitPosition = m_costPosition + SIZEOFFLOAT;
+			m_maxPressureViolationPosition = m_benefitPosition + SIZEOFFLOAT;
+			m_maxFlowViolationPosition = m_maxPressureViolationPosition + SIZEOFFLOAT;
+			m_maxBudgetViolationPosition = m_maxFlowViolationPosition + SIZEOFFLOAT;
 			// The pipe groups start 24 bytes after the base, right after the six header fields.
-			m_pipeGroupBasePosition = m_maxBudgetViolationPosition + 4;
+			m_pipeGroupBasePosition = m_maxBudgetViolationPosition + SIZEOFFLOAT;
 
 			//Initialize the rest of the objects.
 			PipeGroupList pipeGroupList = new PipeGroupList(m_reader, m_fileName, m_pipeGroupBasePosition, m_openedExtended, m_numPipeGroups);

@@ -34,9 +34,9 @@ namespace Syrofen.Water.Darwin.Designer.ResultReader
 		private void InitializePositions()
 		{
 			m_solutionIDPosition = m_basePosition;
-			m_costPosition = m_solutionIDPosition + 4;
-			m_benefitPosition = m_costPosition + 4;
-			m_fitnessPosition = m_benefitPosition + 4;
+			m_costPosition = m_solutionIDPosition + SIZEOFINT;
+			m_benefitPosition = m_costPosition + SIZEOFFLOAT;
+			m_fitnessPosition = m_benefitPosition + SIZEOFFLOAT;
 		}
 
 
@@ -101,7 +101,7 @@ namespace Syrofen.Water.Darwin.Designer.ResultReader
 		{
 			get
 			{
-				const int SIZE = (4 * 4);
+				const int SIZE = SIZEOFINT + 3 * SIZEOFFLOAT;
 				return SIZE;
 			}
 		}
