@@ -130,9 +130,7 @@ namespace Syrofen.Water.Darwin.Designer.ResultReader
             get
             {
                 // Returns the size value stored in the header, not the length of the stream.
-                int outputFileSize = (HeaderData.FileSize);
-                
-                return outputFileSize;
+                return HeaderData.FileSize;
             }
         }
         #endregion
